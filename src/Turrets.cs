@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Destroys the whole parent turret on contact or missile hit.
+/// </summary>
+public class Turrets : MonoBehaviour {
+
+
+    public Transform destr_effect;
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.name == "Player" )
+        {
+            Destr();
+        }
+    }
+
+    void Destr()
+    {
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        // Effect goes to the grandparent since the parent is about to be destroyed.
+        new_effect.transform.parent = transform.parent.parent;
+        new_effect.transform.localPosition = transform.localPosition;
+
+        Destroy(transform.parent.gameObject);
+    }
+
+    public void MissileHit()
+    {
+        Destr();
+    }
+}
