@@ -23,6 +23,7 @@ public class Last_Home_Obj : MonoBehaviour {
 		this.transform.parent.parent = null;
 		this.transform.parent.rigidbody.velocity = new Vector3 (0, 0, 0);
 		this.transform.parent.gameObject.SetActive (false);
+		GameObject.Find("Master").SendMessage("NewBlock");
 		
 
 	}

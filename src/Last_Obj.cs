@@ -23,6 +23,7 @@ public class Last_Obj : MonoBehaviour {
 	void ObjStartEscape()
 	{
 		PathologicalGames.PoolManager.Pools [poolName].Despawn (this.transform.parent);
+		GameObject.Find("Master").SendMessage("NewBlock");
 
 
 		

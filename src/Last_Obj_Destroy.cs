@@ -22,6 +22,7 @@ public class Last_Obj_Destroy : MonoBehaviour {
 	{
 		
 		Destroy(this.gameObject.transform.parent.gameObject);
+		GameObject.Find("Master").SendMessage("NewBlock");
 		
 	}
 

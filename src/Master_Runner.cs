@@ -39,8 +39,7 @@ public class Master_Runner : MonoBehaviour {
 	private float speed = 0.0f;
 	private float defaultSpeed = -3.5f;
 	/// <summary>
-	/// Compared against actualSpeed, which stays negative while running, so the ramp-up check
-	/// always passes and speed keeps growing.
+	/// Compared against the size of speed, so the ramp-up stops once it is past 6.
 	/// </summary>
 	private float maxSpeed = 6.0f;
 	private float deathSpeed = -2.0f;
@@ -165,7 +164,7 @@ public class Master_Runner : MonoBehaviour {
 
 			// Every timeSpeedMult seconds (15) speed grows by 10%, e.g. -3.5 becomes -3.85 and
 			// then -4.235.
-			if (actualSpeed <= maxSpeed) {
+			if (-speed <= maxSpeed) {
 				timerSpeedMult += Time.deltaTime;
 				if (timerSpeedMult >= timeSpeedMult) {
 					timerSpeedMult = 0.0f;
