@@ -20,10 +20,10 @@ public class Bombs_Tutorial : MonoBehaviour {
 	public void Tapped()
 	{
 		Transform home = this.transform.parent ;
-		float children = this.transform.parent.childCount ;
+		float children = home.GetComponentsInChildren<Bombs_Tutorial>().Length ;
 
-		// The count still includes this bomb, so one or fewer means it is the last; tapping it
-		// ends the tutorial pause.
+		// The count still includes this bomb (and not the effects left beside it), so one or fewer
+		// means it is the last; tapping it ends the tutorial pause.
 		if (children <= 1) {
 			GameObject Player = GameObject.Find("Player");
 			Runner_Player RunnerPlayer = Player.GetComponent<Runner_Player>();

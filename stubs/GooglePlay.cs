@@ -62,6 +62,7 @@ public class EventDispatcher : MonoBehaviour {
 
 public class GooglePlayConnection : EventDispatcher {
 	GPConnectionState current = GPConnectionState.STATE_DISCONNECTED;
+	bool asked;
 
 	public static GPConnectionState state { get { return Singletone<GooglePlayConnection>.instance.current; } }
 
@@ -71,10 +72,18 @@ public class GooglePlayConnection : EventDispatcher {
 
 	// Answered on a later frame.
 	public void connect() {
-		if (current == GPConnectionState.STATE_DISCONNECTED) current = GPConnectionState.STATE_CONNECTING;
+		if (current == GPConnectionState.STATE_DISCONNECTED) {
+			current = GPConnectionState.STATE_CONNECTING;
+			asked = true;
+		}
 	}
 
 	void Update() {
+		// Not in the frame that asked.
+		if (asked) {
+			asked = false;
+			return;
+		}
 		if (current != GPConnectionState.STATE_CONNECTING) return;
 		current = GPConnectionState.STATE_CONNECTED;
 		dispatch("player_connected", null);

@@ -102,21 +102,23 @@ namespace UnityEngine {
 				}
 			}
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> begun = new List<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
 					Vector3 d = centres[i] - centres[j];
 					if (Math.Abs(d.x) * 2f < a.size.x + b.size.x && Math.Abs(d.y) * 2f < a.size.y + b.size.y && Math.Abs(d.z) * 2f < a.size.z + b.size.z) {
 						now.Add((a, b));
+						if (!overlaps.Contains((a, b))) begun.Add((a, b));
 					}
 				}
 			}
-			foreach ((Collider a, Collider b) in now) {
-				if (overlaps.Contains((a, b))) continue;
+			overlaps = now;
+			// In the order the objects were made.
+			foreach ((Collider a, Collider b) in begun) {
 				if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
 				if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy) b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
 			}
-			overlaps = now;
 		}
 
 		static void Destroy(GameObject go) {
