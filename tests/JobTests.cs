@@ -269,8 +269,8 @@ public class JobTests : Play {
 		Open("bestCoins=12\n");
 		string output = Output(() => Do("tap Label_Facebook"));
 		Assert.True(FB.IsLoggedIn);
-		Assert.Contains("FB.Feed: ", output);
 		Assert.Contains("My last escape score: 12 coins", output);
+		Assert.Contains("FB.Feed: ", Output(() => Do("tap Label_Facebook")));
 	}
 
 	[Fact]
