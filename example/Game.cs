@@ -283,17 +283,9 @@ public static class Game {
 		Item("FireBlock", t, 4f, Lane).AddComponent<Runner_Stuff_FireBlock>().destr_effect = effect;
 		Transform shield = Shield(t, 5.5f);
 
-		GameObject bombItem = Item("Bomb", t, 7f, Lane);
-		bombItem.tag = "Tappable";
-		Runner_Stuff_Bomb bomb = bombItem.AddComponent<Runner_Stuff_Bomb>();
-		bomb.destr_effect = effect;
-		bomb.bomb = Mesh(bombItem);
-
-		GameObject moveItem = Item("BombMove", t, 8.5f, 0f);
-		moveItem.tag = "Tappable";
-		Runner_Stuff_Bomb_Move move = moveItem.AddComponent<Runner_Stuff_Bomb_Move>();
-		move.destr_effect = effect;
-		move.bomb = Mesh(moveItem);
+		Transform bomb = Bomb(t, 7f);
+		Transform move = Pickup<Runner_Stuff_Bomb_Move>("BombMove", t, 8.5f, (item, mesh) => { item.destr_effect = effect; item.bomb = mesh; });
+		move.tag = "Tappable";
 
 		Item("LaserWall", t, 10f, Lane).AddComponent<Runner_Stuff_LaserWall>();
 
@@ -304,10 +296,7 @@ public static class Game {
 		turretCollider.turret = turret;
 		Obj("TurretCannon", turret, 0f, 0f).AddComponent<TurretsCannon>().missile = turretMissile;
 
-		GameObject weightItem = Item("Weight", t, 12.5f, Lane);
-		Runner_Stuff_Weight weight = weightItem.AddComponent<Runner_Stuff_Weight>();
-		weight.destr_effect = effect;
-		weight.weight = Mesh(weightItem);
+		Transform weight = Pickup<Runner_Stuff_Weight>("Weight", t, 12.5f, (item, mesh) => { item.destr_effect = effect; item.weight = mesh; });
 
 		Item("Reducer", t, 13.3f, Lane).AddComponent<Runner_Stuff_Reducer>();
 
@@ -316,7 +305,7 @@ public static class Game {
 		portalA.AddComponent<Runner_Stuff_Portal>().otherPortal = portalB.transform;
 		portalB.AddComponent<Runner_Stuff_Portal>().otherPortal = portalA.transform;
 
-		block.GetComponent<Runner_Obj>().stuff = new Transform[] { coins[0], coins[1], coins[2], shield, bombItem.transform, moveItem.transform, turretCollider.transform, weightItem.transform };
+		block.GetComponent<Runner_Obj>().stuff = new Transform[] { coins[0], coins[1], coins[2], shield, bomb, move, turretCollider.transform, weight };
 		return block;
 	}
 
@@ -324,11 +313,7 @@ public static class Game {
 	static GameObject ZeppelinBlock(Transform parent, string name, float x) {
 		GameObject block = Block(name, parent, x);
 		Transform[] coins = Coins(block.transform, 3f);
-		GameObject bombItem = Item("Bomb", block.transform, 9f, Lane);
-		Runner_Stuff_Bomb bomb = bombItem.AddComponent<Runner_Stuff_Bomb>();
-		bomb.destr_effect = effect;
-		bomb.bomb = Mesh(bombItem);
-		block.GetComponent<Runner_Obj>().stuff = new Transform[] { coins[0], coins[1], coins[2], bombItem.transform };
+		block.GetComponent<Runner_Obj>().stuff = new Transform[] { coins[0], coins[1], coins[2], Bomb(block.transform, 9f) };
 		return block;
 	}
 
@@ -347,19 +332,24 @@ public static class Game {
 		return coins;
 	}
 
-	static Transform Zeppelin(Transform block, float x) {
-		GameObject item = Item("ZeppelinPickup", block, x, Lane);
-		Runner_Stuff_Zeppelin zeppelin = item.AddComponent<Runner_Stuff_Zeppelin>();
-		zeppelin.destr_effect = effect;
-		zeppelin.zeppelin = Mesh(item);
+	// A pickup or hazard in the lane, wired to the effect and to the mesh that it hides when used.
+	static Transform Pickup<T>(string name, Transform block, float x, Action<T, Transform> wire) where T : Component, new() {
+		GameObject item = Item(name, block, x, Lane);
+		wire(item.AddComponent<T>(), Mesh(item));
 		return item.transform;
 	}
 
+	static Transform Bomb(Transform block, float x) {
+		Transform bomb = Pickup<Runner_Stuff_Bomb>("Bomb", block, x, (item, mesh) => { item.destr_effect = effect; item.bomb = mesh; });
+		bomb.tag = "Tappable";
+		return bomb;
+	}
+
+	static Transform Zeppelin(Transform block, float x) {
+		return Pickup<Runner_Stuff_Zeppelin>("ZeppelinPickup", block, x, (item, mesh) => { item.destr_effect = effect; item.zeppelin = mesh; });
+	}
+
 	static Transform Shield(Transform block, float x) {
-		GameObject item = Item("ShieldPickup", block, x, Lane);
-		Runner_Stuff_Shield shield = item.AddComponent<Runner_Stuff_Shield>();
-		shield.destr_effect = effect;
-		shield.shield = Mesh(item);
-		return item.transform;
+		return Pickup<Runner_Stuff_Shield>("ShieldPickup", block, x, (item, mesh) => { item.destr_effect = effect; item.shield = mesh; });
 	}
 }

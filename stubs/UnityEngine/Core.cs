@@ -144,10 +144,10 @@ namespace UnityEngine {
 		public void Stop() { playing = false; }
 	}
 
+	// Nothing is heard.
 	public class AudioSource : Component {
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Animation : Component {
