@@ -49,7 +49,7 @@ public class JobTests : Play {
 
 		List<string> spawned = new List<string>();
 		HashSet<Runner_Obj> active = new HashSet<Runner_Obj>(), instances = new HashSet<Runner_Obj>();
-		for (int i = 0; i < 60 * 30; i++) {
+		for (int i = 0; i < 120 * 30; i++) {
 			player.Shield(1f);
 			Frame();
 			HashSet<Runner_Obj> now = new HashSet<Runner_Obj>(master.layer_1.GetComponentsInChildren<Runner_Obj>());
