@@ -229,7 +229,6 @@ public static class Game {
 
 	// The touch object with the leaderboard and Facebook scripts.
 	static void Touch(Master_Runner master) {
-		new GameObject("EasyTouch").AddComponent<EasyTouch>();
 		GameObject go = new GameObject("Touch");
 		GoogleLeaderboardCS leaderboard = go.AddComponent<GoogleLeaderboardCS>();
 		leaderboard.logTxt = master.logger;

@@ -1,7 +1,4 @@
-// Replacement for the EasyTouch plug-in: a script in the scene that, in its Update, turns the host's raw
-// touches into the gestures the game listens to.
-using System;
-using System.Collections.Generic;
+// Replacement for the EasyTouch plug-in: turns the host's raw touches into the gestures the game listens to.
 using UnityEngine;
 
 public class Gesture {
@@ -9,7 +6,7 @@ public class Gesture {
 	public GameObject pickObject;
 }
 
-public class EasyTouch : MonoBehaviour {
+public static class EasyTouch {
 
 	public delegate void TouchHandler(Gesture gesture);
 
@@ -21,43 +18,17 @@ public class EasyTouch : MonoBehaviour {
 	// A finger that moves further than this, in screen points, swipes.
 	const float swipeThreshold = 30f;
 
-	static readonly List<Action> touches = new List<Action>();
-	static bool listening;
 	static Gesture current;
 	static Vector3 downAt;
 
-	// Raw touches from the host; dropped while no EasyTouch is in the scene.
 	public static void FingerDown(Vector3 screenPoint, GameObject picked) {
-		if (listening) touches.Add(() => Down(screenPoint, picked));
-	}
-
-	public static void FingerUp(Vector3 screenPoint) {
-		if (listening) touches.Add(() => Up(screenPoint));
-	}
-
-	void OnEnable() {
-		listening = true;
-	}
-
-	void OnDisable() {
-		listening = false;
-		touches.Clear();
-	}
-
-	void Update() {
-		Action[] pending = touches.ToArray();
-		touches.Clear();
-		foreach (Action touch in pending) touch();
-	}
-
-	static void Down(Vector3 screenPoint, GameObject picked) {
 		current = new Gesture { pickObject = picked };
 		downAt = screenPoint;
 		if (On_TouchDown != null) On_TouchDown(current);
 	}
 
 	// A swipe past the threshold, else a tap; then the finger is up.
-	static void Up(Vector3 screenPoint) {
+	public static void FingerUp(Vector3 screenPoint) {
 		Gesture gesture = current ?? new Gesture();
 		current = null;
 		Vector3 moved = screenPoint - downAt;

@@ -152,7 +152,6 @@ public class JobTests : Play {
 		Frame();
 		Assert.Equal(20f, Gravity);
 		Do("tap");
-		Frame();
 		Assert.Equal(-20f, Gravity);
 		Assert.StartsWith("ZBlock", Next<Runner_Obj>().name);
 	}
@@ -217,6 +216,7 @@ public class JobTests : Play {
 		Assert.Equal(0f, master.GetSpeed());
 		Assert.NotNull(GameObject.Find("Home(Clone)"));
 		Assert.Equal(new Vector3(-5f, -2.5f, 0f), player.transform.position);
+		Assert.StartsWith("PBlock", Next<Runner_Obj>().name);
 	}
 
 	[Fact]
