@@ -9,11 +9,11 @@ public static class Game {
 
 	public const float FrameTime = 1f / 30f;
 	const float Lane = -2.5f;
-
-	static Transform effect;
-	static bool loaded;
 	// The first run: the tutorial, then pickups; the level blocks come after these.
 	const int FirstBlocks = 4;
+
+	static bool loaded;
+	static Transform effect;
 	static GameObject turretMissile;
 
 	public static void Start() {
