@@ -9,10 +9,6 @@ public class Runner_Missile : MonoBehaviour {
     public float speed = 10f;
     public bool enemy;
 
-	void Start () {
-	
-	}
-	
 	void Update () {
         float direction = transform.localEulerAngles.y < 180f ? 1f : -1f;
         transform.position = transform.position + new Vector3(direction * speed * Time.deltaTime, 0f, 0f);
