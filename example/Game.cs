@@ -161,10 +161,8 @@ public static class Game {
 		Master_Runner master = new GameObject("Master").AddComponent<Master_Runner>();
 		master.layer_1 = Obj("layer_1", null, 0f, 0f).transform;
 
-		Transform home = HomeBlock(prefabs, 0f).transform;
-		home.parent = null;
-		home.gameObject.SetActive(false);
-		master.blockHome = home;
+		master.blockHome = HomeBlock(null, 0f).transform;
+		master.blockHome.gameObject.SetActive(false);
 		master.blocksAssetLev_2 = Obj("BlocksLev_2", null, 0f, 0f).transform;
 		master.blocksAssetZeppelinLev_1 = Obj("BlocksZeppelinLev_1", null, 0f, 0f).transform;
 
