@@ -47,7 +47,7 @@ public class Bombs_Tutorial : MonoBehaviour {
 	{
 		
 		// The effect takes this bomb's parent and local position before the bomb is destroyed.
-		GameObject destr_eff = (GameObject)Instantiate (destr_effect.gameObject, this.transform.position, new Quaternion (0,0,0,0));
+		GameObject destr_eff = (GameObject)Instantiate (destr_effect.gameObject, this.transform.position, Quaternion.identity);
 		destr_eff.transform.parent = this.transform.parent ;
 		destr_eff.transform.localPosition = this.transform.localPosition ;
 

@@ -214,6 +214,7 @@ public class GoogleLeaderboardCS : MonoBehaviour
 				} else if (score == 0) {
 						Singletone<GooglePlayManager>.instance.showLeaderBoard (LEADERBOARD_NAME);
 				}
+		score = -1;
 	}
 	
 	
@@ -224,6 +225,7 @@ public class GoogleLeaderboardCS : MonoBehaviour
 		if(!Singletone<GooglePlayConnection>.IsDestroyed) {
 			Singletone<GooglePlayConnection>.instance.removeEventListener("player_connected", OnPlayerConnected);
 			Singletone<GooglePlayConnection>.instance.removeEventListener("player_disconnected", OnPlayerDisconnected);
+			Singletone<GooglePlayConnection>.instance.removeEventListener("connection_initialized", OnConnect);
 		}
 		
 		if(!Singletone<GooglePlayManager>.IsDestroyed) {

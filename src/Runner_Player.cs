@@ -120,7 +120,7 @@ public class Runner_Player : MonoBehaviour {
 
         // This smoothed value is never applied; the sub-tank below takes target_angle directly.
         float angle = Mathf.SmoothDamp(tank.localRotation.z, target_angle, ref angle_rot_vel, angle_rot_SmoothTime);
-        subTank.localRotation = new Quaternion(0f, 0f, target_angle, 0f);
+        subTank.localRotation = Quaternion.Euler(0f, 0f, target_angle);
 
         // Shield counts down in real frame time and is cleared exactly when it reaches zero,
         // hiding the shield object.
@@ -196,7 +196,7 @@ public class Runner_Player : MonoBehaviour {
         if (!restoringHome && !death && master.MissilesNum() > 0)
         {
             master.RemoveMissiles(1);
-            GameObject missile_object = (GameObject)Instantiate(missile, new Vector3(0f, 0f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+            GameObject missile_object = (GameObject)Instantiate(missile, new Vector3(0f, 0f, 0f), Quaternion.identity);
             missile_object.transform.parent = cannonStart;
             missile_object.transform.localPosition = new Vector3(0f, 0f, 0f);
             missile_object.transform.parent = null;
@@ -346,7 +346,7 @@ public class Runner_Player : MonoBehaviour {
         {
             ass[i].Play();
         }
-        GameObject zEffect = (GameObject)Instantiate(zeppelinTransformationEffect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject zEffect = (GameObject)Instantiate(zeppelinTransformationEffect.gameObject, transform.position, Quaternion.identity);
         zEffect.transform.parent = transform.parent;
         zEffect.transform.localPosition = transform.localPosition;
 
@@ -372,7 +372,7 @@ public class Runner_Player : MonoBehaviour {
                     ass[i].Stop();
                 }
 
-                GameObject effect = (GameObject)Instantiate(explosionEffect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+                GameObject effect = (GameObject)Instantiate(explosionEffect.gameObject, transform.position, Quaternion.identity);
                 effect.transform.parent = transform.parent;
                 effect.transform.localPosition = transform.localPosition;
 
@@ -402,7 +402,9 @@ public class Runner_Player : MonoBehaviour {
     /// </summary>
     public void Restart()
     {
-        restoringHome = true;
+        restoringHome = false;
+        death = false;
+        counterToRestart = 0f;
         master.SetSpeedDefault();
         if (zeppelinActive)
         {
@@ -410,6 +412,7 @@ public class Runner_Player : MonoBehaviour {
             zeppelinSub.parent = zeppelin;
             zeppelin.gameObject.SetActive(false);
             subTank.gameObject.SetActive(true);
+            master.SetZeppelin(false);
         }
         AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
         

@@ -71,7 +71,7 @@ public class Runner_Stuff_Bomb_Move : MonoBehaviour {
     {
         // Spawns at localPosition, then is reparented and repositioned so the final place matches
         // the bomb.
-        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.localPosition, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.localPosition, Quaternion.identity);
         new_effect.transform.parent = transform.parent;
         new_effect.transform.localPosition = transform.localPosition;
         exploded = true;

@@ -54,14 +54,14 @@ public class Runner_Stuff_Coin : MonoBehaviour {
 
         if (allGetted)
         {
-            GameObject p_effect = (GameObject)Instantiate(perfectEffect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+            GameObject p_effect = (GameObject)Instantiate(perfectEffect.gameObject, transform.position, Quaternion.identity);
             p_effect.transform.parent = transform.parent.parent;
-            p_effect.transform.localPosition = transform.localPosition;
+            p_effect.transform.position = transform.position;
         }
 
-        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, Quaternion.identity);
         new_effect.transform.parent = transform.parent.parent;
-        new_effect.transform.localPosition = transform.localPosition;
+        new_effect.transform.position = transform.position;
 
     }
 

@@ -32,7 +32,7 @@ public class Runner_Stuff_Shield : MonoBehaviour {
 
     void Destr()
     {
-        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, Quaternion.identity);
         new_effect.transform.parent = transform.parent;
         new_effect.transform.localPosition = transform.localPosition;
         getted = true;

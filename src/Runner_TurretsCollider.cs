@@ -34,7 +34,7 @@ public class Runner_TurretsCollider : MonoBehaviour {
 
     void Destr()
     {
-        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, Quaternion.identity);
         new_effect.transform.parent = transform.parent.parent;
         new_effect.transform.localPosition = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y, transform.parent.localPosition.z);
         new_effect.transform.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y, transform.parent.localEulerAngles.z);

@@ -16,6 +16,6 @@ public class Shield_Effect : MonoBehaviour {
 	}
 	
 	void Update () {
-        sphere_1.localEulerAngles = new Vector3(sphere_1.localEulerAngles.x + speed_1 * Time.deltaTime, 0f, 0f);
+        sphere_1.Rotate(new Vector3(speed_1 * Time.deltaTime, 0f, 0f));
     }
 }

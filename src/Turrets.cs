@@ -26,10 +26,10 @@ public class Turrets : MonoBehaviour {
 
     void Destr()
     {
-        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+        GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, Quaternion.identity);
         // Effect goes to the grandparent since the parent is about to be destroyed.
         new_effect.transform.parent = transform.parent.parent;
-        new_effect.transform.localPosition = transform.localPosition;
+        new_effect.transform.position = transform.position;
 
         Destroy(transform.parent.gameObject);
     }

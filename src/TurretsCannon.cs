@@ -19,7 +19,7 @@ public class TurretsCannon : MonoBehaviour {
         if (timer >= fireTime)
         {
             timer = 0f;
-            GameObject missile_object = (GameObject)Instantiate(missile, new Vector3(0f, 0f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+            GameObject missile_object = (GameObject)Instantiate(missile, new Vector3(0f, 0f, 0f), Quaternion.identity);
             missile_object.transform.parent = transform;
             missile_object.transform.localPosition = new Vector3(0f, 0f, 0f);
             // Reparented away from the turret so the missile survives the turret's destruction;

@@ -33,8 +33,11 @@ public class FaultTests : Play {
 	public void A_turret_dies_on_contact_and_its_cannon_fires_a_missile_that_kills() {
 		Run();
 		Turrets body = Next<Turrets>();
+		Transform block = body.transform.parent.parent;
+		Vector3 offset = player.transform.position + new Vector3(0.5f, 0f, 0f) - block.position;
 		Meet(body);
 		Assert.False(body);
+		Assert.Equal(offset.x, block.FindChild("Effect(Clone)").localPosition.x, 3);
 		Assert.False(Dead);
 		Transform turret = Next<TurretsCannon>().transform.parent;
 		turret.position = player.transform.position + new Vector3(20f, 0f, 0f);
@@ -128,6 +131,8 @@ public class FaultTests : Play {
 		Assert.Contains("Leaderboard Coins: ", output);
 		Assert.Null(Singletone<GooglePlayManager>.instance.GetLeaderBoard("Coins"));
 		Assert.Equal("Name: " + Environment.UserName, master.logger.text);
+		// The service connects again later: the request was answered once.
+		Assert.DoesNotContain("Leaderboard", Output(() => GameObject.Find("Touch").SendMessage("OnPlayerConnected")));
 	}
 
 	[Fact]

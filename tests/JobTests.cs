@@ -112,6 +112,9 @@ public class JobTests : Play {
 		Runner_Stuff_Coin[] coins = Next<Runner_Obj>().GetComponentsInChildren<Runner_Stuff_Coin>();
 		Transform block = coins[0].transform.parent.parent;
 		Meet(coins[0]);
+		Transform destroyed = block.FindChild("Effect(Clone)");
+		Assert.Equal(coins[0].transform.position.x, destroyed.position.x, 3);
+		Assert.Equal(coins[0].transform.position.y, destroyed.position.y, 3);
 		Assert.Equal("1", master.coinsText.text);
 		Assert.Equal(1, master.BestCoins());
 		Assert.Equal(2, master.coinsText.transform.parent.childCount);
@@ -313,5 +316,18 @@ public class JobTests : Play {
 		Assert.True(player.shieldObj.activeSelf);
 		Game.Wait(0.2f);
 		Assert.False(player.shieldObj.activeSelf);
+	}
+
+	[Fact]
+	public void Job23_Restart_clears_a_death_and_a_zeppelin() {
+		Run();
+		Meet(Next<Runner_Stuff_Bomb>());
+		player.Restart();
+		Do("swipe");
+		Assert.Equal("4", master.missilesText.text);
+		Assert.Equal(-3.5f, master.GetSpeed());
+		Meet(GameObject.Find("ZeppelinPickup").transform);
+		player.Restart();
+		Assert.StartsWith("Block", Next<Runner_Obj>().name);
 	}
 }
