@@ -112,9 +112,9 @@ public class JobTests : Play {
 		Runner_Stuff_Coin[] coins = Next<Runner_Obj>().GetComponentsInChildren<Runner_Stuff_Coin>();
 		Transform block = coins[0].transform.parent.parent;
 		Meet(coins[0]);
-		Transform destroyed = block.FindChild("Effect(Clone)");
-		Assert.Equal(coins[0].transform.position.x, destroyed.position.x, 3);
-		Assert.Equal(coins[0].transform.position.y, destroyed.position.y, 3);
+		Transform effect = block.FindChild("Effect(Clone)");
+		Assert.Equal(coins[0].transform.position.x, effect.position.x, 3);
+		Assert.Equal(coins[0].transform.position.y, effect.position.y, 3);
 		Assert.Equal("1", master.coinsText.text);
 		Assert.Equal(1, master.BestCoins());
 		Assert.Equal(2, master.coinsText.transform.parent.childCount);
