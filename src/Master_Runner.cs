@@ -105,14 +105,14 @@ public class Master_Runner : MonoBehaviour {
 		
 		pause = true;
 		
-		Runner_Obj[] staff = layer_1.GetComponentsInChildren<Runner_Obj>();
-		for (int i = 0; i < staff.Length; i++) {
+		Runner_Obj[] runnerObjs = layer_1.GetComponentsInChildren<Runner_Obj>();
+		for (int i = 0; i < runnerObjs.Length; i++) {
 			// The tagged object is where the first spawned block is chained from; without one,
 			// lastObj stays null and the first spawn fails.
-			if (staff[i].tag == "LastObj") {
-				lastObj = staff[i].transform;
+			if (runnerObjs[i].tag == "LastObj") {
+				lastObj = runnerObjs[i].transform;
 			}
-			staff[i].rigidbody.velocity = new Vector3(speed, 0, 0);
+			runnerObjs[i].rigidbody.velocity = new Vector3(speed, 0, 0);
 		}
 
 		GameObject wheels = GameObject.Find("Wheels");
@@ -194,11 +194,11 @@ public class Master_Runner : MonoBehaviour {
 			addNewBlock_flag = false;
 		}
 
-		Runner_Obj[] staff = layer_1.GetComponentsInChildren<Runner_Obj>();
-		for (int i = 0; i < staff.Length; i++) {		
+		Runner_Obj[] runnerObjs = layer_1.GetComponentsInChildren<Runner_Obj>();
+		for (int i = 0; i < runnerObjs.Length; i++) {		
 			// Setting velocity again keeps every block, including newly spawned ones, in step with
 			// speed.
-			if (staff[i].rigidbody.velocity.x != speed) staff[i].rigidbody.velocity = new Vector3(speed, 0, 0);
+			if (runnerObjs[i].rigidbody.velocity.x != speed) runnerObjs[i].rigidbody.velocity = new Vector3(speed, 0, 0);
 		}	
 
 		RefreshTextTime();
@@ -361,7 +361,7 @@ public class Master_Runner : MonoBehaviour {
 			int i = 0;
 			// Subtracting 0.01 keeps the cast index below Length; a repeat of the previous index
 			// is moved to the next one, wrapping to 0.
-			float len = (float)(blocksLev_1.Length - 0.01f);
+			float len = blocksLev_1.Length - 0.01f;
 			i = (int)Random.Range(0.0f, len);
 			
 			if (i == last_obj_num) {
@@ -379,7 +379,7 @@ public class Master_Runner : MonoBehaviour {
 		} else {
 
 			int i = 0;
-			float len = (float)(pauseBlocks.Length - 0.01f);
+			float len = pauseBlocks.Length - 0.01f;
 			i = (int)Random.Range(0.0f, len);
 			
 			if (i == last_obj_num) {
@@ -398,7 +398,7 @@ public class Master_Runner : MonoBehaviour {
 
 	void AddNewBlockGen(Runner_Obj[] blocks) {
 		int i = 0;
-		float len = (float)(blocks.Length - 0.01f);
+		float len = blocks.Length - 0.01f;
 		i = (int)Random.Range(0.0f, len);
 		
 		if (i == last_obj_num) {
@@ -467,7 +467,7 @@ public class Master_Runner : MonoBehaviour {
 		if (!pause) {
 			
 			int i = 0;
-			float len = (float)(blocks.Length - 0.01f);
+			float len = blocks.Length - 0.01f;
 			i = (int)Random.Range(0.0f, len);
 			
 			if (i == last_obj_num) {
@@ -485,7 +485,7 @@ public class Master_Runner : MonoBehaviour {
 		} else {
 			
 			int i = 0;
-			float len = (float)(pauseBlocks.Length - 0.01f);
+			float len = pauseBlocks.Length - 0.01f;
 			i = (int)Random.Range(0.0f, len);
 			
 			if (i == last_obj_num) {
@@ -505,7 +505,7 @@ public class Master_Runner : MonoBehaviour {
 	void AddNewBlock() {
 
 		int i = 0;
-		float len = (float)(blocks.Length - 0.01f);
+		float len = blocks.Length - 0.01f;
 		i = (int)Random.Range(0.0f, len);
 		
 		if (i == last_obj_num) {
@@ -544,8 +544,7 @@ public class Master_Runner : MonoBehaviour {
 		// Zero speed returns 1 instead of 0 so that callers are not left with a zero multiplier.
 		if (speed == 0) return 1;
 
-		float mult = (speed / defaultSpeed);
-		return mult;
+		return speed / defaultSpeed;
 	}
 
 	
