@@ -41,7 +41,7 @@ public class Runner_Player : MonoBehaviour {
     float shield_duration;
 
     float timeToRestart = 5f;
-    float timeToDeaultSpeed = 5f;
+    float timeToDefaultSpeed = 5f;
 
     ParticleSystem antiGPart;
     ParticleSystem tankSmoke;
@@ -78,8 +78,7 @@ public class Runner_Player : MonoBehaviour {
         rigidbody.constantForce.force = new Vector3(0f, -gravity, 0f);
         tank = transform.FindChild("Tank");
         subTank = tank.FindChild("SubTank");
-        GameObject m = GameObject.Find("Master");
-        master = m.transform.GetComponent<Master_Runner>();
+        master = GameObject.Find("Master").GetComponent<Master_Runner>();
 
         Transform ag = transform.FindChild("AntiG_Part");
         antiGPart = ag.GetComponentInChildren<ParticleSystem>();
@@ -114,7 +113,7 @@ public class Runner_Player : MonoBehaviour {
 
         // Spring toward x = -posActual: at x = -3 with posActual 3 the force is 0, at x = -1 it is
         // (2)*3 = 6 pushing left.
-        float force_x = ((transform.position.x + posActual) )* force_x_Mult;
+        float force_x = (transform.position.x + posActual) * force_x_Mult;
         rigidbody.AddForce(new Vector3(-force_x, 0f, 0f));
 
 
@@ -340,11 +339,11 @@ public class Runner_Player : MonoBehaviour {
         subTank.gameObject.SetActive(true);
         GravityDown();
         master.SetZeppelin(false);
-        AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
+        AudioSource[] audioSources = transform.GetComponentsInChildren<AudioSource>();
 
-        for (int i = 0; i < ass.Length; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            ass[i].Play();
+            audioSources[i].Play();
         }
         GameObject zEffect = (GameObject)Instantiate(zeppelinTransformationEffect.gameObject, transform.position, Quaternion.identity);
         zEffect.transform.parent = transform.parent;
@@ -365,11 +364,11 @@ public class Runner_Player : MonoBehaviour {
             {
                 death = true;
 
-                AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
+                AudioSource[] audioSources = transform.GetComponentsInChildren<AudioSource>();
 
-                for (int i = 0; i < ass.Length; i++)
+                for (int i = 0; i < audioSources.Length; i++)
                 {
-                    ass[i].Stop();
+                    audioSources[i].Stop();
                 }
 
                 GameObject effect = (GameObject)Instantiate(explosionEffect.gameObject, transform.position, Quaternion.identity);
@@ -414,11 +413,11 @@ public class Runner_Player : MonoBehaviour {
             subTank.gameObject.SetActive(true);
             master.SetZeppelin(false);
         }
-        AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
+        AudioSource[] audioSources = transform.GetComponentsInChildren<AudioSource>();
         
-        for (int i = 0; i < ass.Length; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            ass[i].Play();
+            audioSources[i].Play();
         }
 
         rigidbody.isKinematic = false;
@@ -430,11 +429,11 @@ public class Runner_Player : MonoBehaviour {
 
     public void RestorePlayerHome()
     {
-        AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
+        AudioSource[] audioSources = transform.GetComponentsInChildren<AudioSource>();
 
-        for (int i = 0; i < ass.Length; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            ass[i].Play();
+            audioSources[i].Play();
         }
     }
 
@@ -466,11 +465,11 @@ public class Runner_Player : MonoBehaviour {
         transform.position = new Vector3(-5f, -2.5f, 0f);
         GravityDown();
         posActual = 3.5f;
-        AudioSource[] ass = transform.GetComponentsInChildren<AudioSource>();
+        AudioSource[] audioSources = transform.GetComponentsInChildren<AudioSource>();
 
-        for (int i = 0; i < ass.Length; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
-            ass[i].Play();
+            audioSources[i].Play();
         }
     }
 
