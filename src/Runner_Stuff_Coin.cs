@@ -40,13 +40,11 @@ public class Runner_Stuff_Coin : MonoBehaviour {
 
         coin.gameObject.SetActive(false);
 
-        Transform block_transform = transform.parent;
-        float blocksNum = transform.parent.childCount;
-        Runner_Stuff_Coin[] blocks = block_transform.GetComponentsInChildren<Runner_Stuff_Coin>();
+        Runner_Stuff_Coin[] groupCoins = transform.parent.GetComponentsInChildren<Runner_Stuff_Coin>();
         bool allGetted = true;
-        foreach (Runner_Stuff_Coin bl in blocks)
+        foreach (Runner_Stuff_Coin groupCoin in groupCoins)
         {
-            if (!bl.IsGetted())
+            if (!groupCoin.IsGetted())
             {
                 allGetted = false;
             }
