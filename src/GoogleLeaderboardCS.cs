@@ -167,7 +167,6 @@ public class GoogleLeaderboardCS : MonoBehaviour
 	/// </summary>
 	private void OnScoreSubmited(CEvent e) {
 		
-		GooglePlayResult result = e.data as GooglePlayResult;
 		Singletone<GooglePlayManager>.instance.showLeaderBoard(LEADERBOARD_NAME);
 	}
 	

@@ -19,8 +19,6 @@ public class Tutorial_2 : MonoBehaviour {
         if (other.name == "Player" && tutorial_2)
         {
             tutorial_2.gameObject.SetActive(true);
-            GameObject player = GameObject.Find("Player");
-            Runner_Player runner_player = player.GetComponent<Runner_Player>();
         }
     }
 }
