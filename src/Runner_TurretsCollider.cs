@@ -36,8 +36,8 @@ public class Runner_TurretsCollider : MonoBehaviour {
     {
         GameObject new_effect = (GameObject)Instantiate(destr_effect.gameObject, transform.position, Quaternion.identity);
         new_effect.transform.parent = transform.parent.parent;
-        new_effect.transform.localPosition = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y, transform.parent.localPosition.z);
-        new_effect.transform.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y, transform.parent.localEulerAngles.z);
+        new_effect.transform.localPosition = transform.parent.localPosition;
+        new_effect.transform.localEulerAngles = transform.parent.localEulerAngles;
         exploded = true;
         turret.gameObject.SetActive(false);
     }
