@@ -4,11 +4,11 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// One short test a job of the plan.
+// One short test a job of the game.
 public class JobTests : Play {
 
 	[Fact]
-	public void Job01_Loading_loads_Runner_1_after_10_seconds() {
+	public void Loading_loads_Runner_1_after_10_seconds() {
 		Game.Start();
 		Game.Wait(9.9f);
 		Assert.Null(GameObject.Find("Master"));
@@ -17,7 +17,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job02_Home_opens_paused_showing_the_saved_bests() {
+	public void Home_opens_paused_showing_the_saved_bests() {
 		Open("bestCoins=7\nbestTime=42\n");
 		Assert.True(master.IsPause());
 		Assert.Equal(0f, master.GetSpeed());
@@ -27,7 +27,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job03_A_tap_starts_a_run() {
+	public void A_tap_starts_a_run() {
 		Run("bestCoins=7\nbestTime=42\n");
 		Assert.False(master.IsPause());
 		Assert.Equal(-3.5f, master.GetSpeed());
@@ -39,7 +39,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job04_Blocks_keep_coming_and_go_back_to_their_pools() {
+	public void Blocks_keep_coming_and_go_back_to_their_pools() {
 		Run();
 		player.Shield(1000f);
 		Transform first = GameObject.Find("First2").transform;
@@ -66,7 +66,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job05_Time_scores_ten_a_second_and_the_speed_ramps() {
+	public void Time_scores_ten_a_second_and_the_speed_ramps() {
 		Run();
 		player.Shield(1000f);
 		Game.Wait(1f);
@@ -78,7 +78,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job06_A_tap_flips_gravity() {
+	public void A_tap_flips_gravity() {
 		Run();
 		Transform tank = player.transform.FindChild("Tank");
 		ParticleSystem antiG = player.transform.FindChild("AntiG_Part").GetComponent<ParticleSystem>();
@@ -94,7 +94,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job07_A_swiped_missile_destroys_the_bomb_ahead() {
+	public void A_swiped_missile_destroys_the_bomb_ahead() {
 		Run();
 		Runner_Stuff_Bomb bomb = Next<Runner_Stuff_Bomb>();
 		bomb.transform.position = player.transform.position + new Vector3(4f, 0f, 0f);
@@ -107,7 +107,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job08_Coins_count_and_beat_the_best() {
+	public void Coins_count_and_beat_the_best() {
 		Run();
 		Runner_Stuff_Coin[] coins = Next<Runner_Obj>().GetComponentsInChildren<Runner_Stuff_Coin>();
 		Transform block = coins[0].transform.parent.parent;
@@ -129,7 +129,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job09_A_shield_lasts_3_seconds_and_stops_hazards() {
+	public void A_shield_lasts_3_seconds_and_stops_hazards() {
 		Run();
 		Meet(Next<Runner_Stuff_Shield>());
 		Assert.True(player.shieldObj.activeSelf);
@@ -140,7 +140,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job10_The_weight_pulls_gravity_down() {
+	public void The_weight_pulls_gravity_down() {
 		Run();
 		Assert.Equal(40f, Gravity);
 		Meet(Next<Runner_Stuff_Weight>());
@@ -148,7 +148,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job11_The_zeppelin_rises_lowers_on_a_touch_and_brings_its_blocks() {
+	public void The_zeppelin_rises_lowers_on_a_touch_and_brings_its_blocks() {
 		Run();
 		Meet(GameObject.Find("ZeppelinPickup").transform);
 		Assert.NotNull(player.transform.FindChild("Zeppelin"));
@@ -160,7 +160,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job12_A_portal_sends_the_player_to_the_other_with_gravity_flipped() {
+	public void A_portal_sends_the_player_to_the_other_with_gravity_flipped() {
 		Run();
 		Next<Runner_Obj>();
 		Runner_Stuff_Portal[] portals = master.layer_1.GetComponentsInChildren<Runner_Stuff_Portal>();
@@ -175,7 +175,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job13_The_reducer_is_consumed_and_scaled_by_the_speed() {
+	public void The_reducer_is_consumed_and_scaled_by_the_speed() {
 		Run();
 		Runner_Stuff_Reducer reducer = Next<Runner_Stuff_Reducer>();
 		Meet(reducer);
@@ -185,7 +185,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job14_A_bomb_kills() {
+	public void A_bomb_kills() {
 		Run();
 		Meet(Next<Runner_Stuff_Bomb>());
 		Assert.True(Dead);
@@ -195,7 +195,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job15_A_touched_bomb_goes_off_harmlessly() {
+	public void A_touched_bomb_goes_off_harmlessly() {
 		Run();
 		Runner_Stuff_Bomb bomb = Next<Runner_Stuff_Bomb>();
 		bomb.name = "Touched";
@@ -206,7 +206,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job16_After_death_the_world_runs_home() {
+	public void After_death_the_world_runs_home() {
 		Run("bestCoins=7\nbestTime=42\n");
 		Do("swipe");
 		Meet(Next<Runner_Stuff_Bomb>());
@@ -223,7 +223,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job17_The_tutorial_pauses_and_its_bombs_are_cleared_by_taps() {
+	public void The_tutorial_pauses_and_its_bombs_are_cleared_by_taps() {
 		Open();
 		GameObject panel = GameObject.Find("TutorialPanel_1");
 		Assert.NotNull(panel);
@@ -240,7 +240,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job18_A_pressed_label_grows_and_opens_its_store_page() {
+	public void A_pressed_label_grows_and_opens_its_store_page() {
 		Open();
 		Transform label = GameObject.Find("Label_Rate").transform;
 		EasyTouch.FingerDown(new Vector3(0f, 0f, 0f), label.gameObject);
@@ -255,7 +255,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job19_Submit_after_a_new_best_submits_and_shows_the_board() {
+	public void Submit_after_a_new_best_submits_and_shows_the_board() {
 		Run();
 		Meet(Next<Runner_Stuff_Coin>());
 		Meet(Next<Runner_Stuff_Bomb>());
@@ -268,7 +268,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job20_Facebook_signs_in_and_posts_the_best_coins() {
+	public void Facebook_signs_in_and_posts_the_best_coins() {
 		Open("bestCoins=12\n");
 		string output = Output(() => Do("tap Label_Facebook"));
 		Assert.True(FB.IsLoggedIn);
@@ -277,14 +277,14 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job21_The_back_key_quits() {
+	public void The_back_key_quits() {
 		Open();
 		Do("back");
 		Assert.True(EngineHost.Quitting);
 	}
 
 	[Fact]
-	public void Job22_Planet_wheels_gear_and_shield_turn() {
+	public void Planet_wheels_gear_and_shield_turn() {
 		Open();
 		Transform planet = GameObject.Find("Planet").transform;
 		Rotate_CS gear = GameObject.Find("Gear").GetComponent<Rotate_CS>();
@@ -306,7 +306,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job23_Restart_puts_the_player_back_shielded_at_the_default_speed() {
+	public void Restart_puts_the_player_back_shielded_at_the_default_speed() {
 		Open();
 		player.Restart();
 		Assert.Equal(new Vector3(-5f, -2.5f, 0f), player.transform.position);
@@ -319,7 +319,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Job23_Restart_clears_a_death_and_a_zeppelin() {
+	public void Restart_clears_a_death_and_a_zeppelin() {
 		Run();
 		Meet(Next<Runner_Stuff_Bomb>());
 		player.Restart();
