@@ -34,22 +34,22 @@ public class EasyTouch_Runner : MonoBehaviour
 	{
 		if (!swipe) {
 
-			GameObject isPicked = gesture.pickObject ;
+			GameObject picked = gesture.pickObject ;
 
 			// While the menu is paused, picked labels act as buttons; scale goes back from the 1.1
 			// set on press.
-			if (isPicked && master.IsPause ()) {
+			if (picked && master.IsPause ()) {
 
-					isPicked.transform.localScale = new Vector3(1f,1f,1f);
+					picked.transform.localScale = new Vector3(1f,1f,1f);
 
-					if (isPicked.name == "Label_MoreGames") {
+					if (picked.name == "Label_MoreGames") {
 							Application.OpenURL ("https://play.google.com/store/apps/developer?id=Wellalin%20Games&hl");
-					} else if (isPicked.name == "Label_Facebook") {
+					} else if (picked.name == "Label_Facebook") {
 							Debug.Log ("Label_Facebook");
 							facebookCs.Post(master.BestCoins ());
-					} else if (isPicked.name == "Label_Rate") {
+					} else if (picked.name == "Label_Rate") {
 							Application.OpenURL ("https://play.google.com/store/apps/details?id=com.nortarenmeldevo.planetzoomescape");
-					}  else if(isPicked.name == "Label_Submit"){
+					}  else if(picked.name == "Label_Submit"){
 							Debug.Log ("Label_Submit");
 							// Only a new best is submitted; otherwise the leaderboard is just
 							// shown.
