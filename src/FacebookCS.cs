@@ -8,7 +8,7 @@ public class FacebookCS : MonoBehaviour
 	public tk2dTextMesh facebookTxtUp;
 	public tk2dTextMesh facebookTxtDown;
 
-	private int aVal;
+	private int scoreToPost;
 	private bool isInit = false;
 	private int store = 1; //1 = Google Play; 2 = Amazon
 
@@ -40,7 +40,7 @@ public class FacebookCS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// If not logged in, the score is kept in aVal and posted after a successful login.
+	/// If not logged in, the score is kept in scoreToPost and posted after a successful login.
 	/// </summary>
 	public void Post(int val)
 	{
@@ -51,7 +51,7 @@ public class FacebookCS : MonoBehaviour
 						logTxt.text = "Start Post";
 						PostFeed (val);
 				} else {
-						aVal = val;
+						scoreToPost = val;
 						CallFBLogin ();
 				}
 		} else {
@@ -81,11 +81,10 @@ public class FacebookCS : MonoBehaviour
 
 		string linkName = "Planet Zoom 3D Escape";
 		string linkCaption = "The Guy runs runs runs";
-		string linkDescription =  linkAssetStr;
 
 		FB.Feed(
 			toId: "",
-			link: linkDescription,
+			link: linkAssetStr,
 			linkName: linkName,
 			linkCaption: linkCaption,
 			linkDescription: "My last escape score: "+val+" coins",
@@ -133,7 +132,7 @@ public class FacebookCS : MonoBehaviour
 	private void OnLoggedIn()
 	{
 		FbDebug.Log("Logged in. ID: " + FB.UserId);
-		PostFeed (aVal);
+		PostFeed (scoreToPost);
 	}
 
 	
