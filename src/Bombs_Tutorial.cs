@@ -20,11 +20,11 @@ public class Bombs_Tutorial : MonoBehaviour {
 	public void Tapped()
 	{
 		Transform home = this.transform.parent ;
-		float children = home.GetComponentsInChildren<Bombs_Tutorial>().Length ;
+		int bombsLeft = home.GetComponentsInChildren<Bombs_Tutorial>().Length ;
 
 		// The count still includes this bomb (and not the effects left beside it), so one or fewer
 		// means it is the last; tapping it ends the tutorial pause.
-		if (children <= 1) {
+		if (bombsLeft <= 1) {
 			GameObject Player = GameObject.Find("Player");
 			Runner_Player RunnerPlayer = Player.GetComponent<Runner_Player>();
 			RunnerPlayer.PauseOff();
